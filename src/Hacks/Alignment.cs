@@ -19,7 +19,7 @@ namespace CAN_Wake_Configurator.Hacks {
             int[] aLineStarts = new int[aLines.Length + 1];
             aLineStarts[0] = 0;
 
-            for (int i=1; i<aLines.Length; i++) {
+            for (int i=1; i<=aLines.Length; i++) {
                 aLineStarts[i] = aLines[i - 1].Length + 1 + aLineStarts[i - 1];
             }
             string[] bLines = b.Split('\n');

@@ -55,7 +55,7 @@ namespace CAN_Wake_Configurator.SBCs {
             //=== FD Tolerance ============================================
             if (this.transceivers[0].isFDTolerrant()) {
                 byte fdCTRL = (byte)((this.transceivers[0].isFDTolerrant() ? 0b00000001 : 0) + ((this.transceivers[0].isFDTolerrant() ? 0b00000001 : 0) << 5));
-                if (this.transceivers[0].getTransmissionSpeed() == Transceiver.TransmissionSpeed.FD) {
+                if (this.transceivers[0].getTransmissionSpeed() == Transceiver.TRANSMISSION_SPEED.TWO_MEGA_BIT) {
                     fdCTRL |= (byte)(this.transceivers[0].getBaudRate() == "500kbps" ? 0b00001000 :
                         this.transceivers[0].getBaudRate() == "250kbps" ? 0b00001100 : 0b00001110);
                 } else {    // onlyFD
@@ -346,7 +346,7 @@ namespace CAN_Wake_Configurator.SBCs {
 
                     byte fdCTRL = (byte)(0b00100001);
 
-                    if (this.transceivers[i].getTransmissionSpeed() == Transceiver.TransmissionSpeed.FD) {
+                    if (this.transceivers[i].getTransmissionSpeed() == Transceiver.TRANSMISSION_SPEED.TWO_MEGA_BIT) {
                         fdCTRL |= (byte)(this.transceivers[i].getBaudRate() == "500kbps" ? 0b00001000 :
                        this.transceivers[i].getBaudRate() == "250kbps" ? 0b00001100 : 0b00001110);
                     } else {    // onlyFD

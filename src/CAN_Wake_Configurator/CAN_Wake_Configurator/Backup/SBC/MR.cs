@@ -122,7 +122,7 @@ namespace CAN_Wake_Configurator.SBCs
             if (transceivers[0].isFDTolerrant())
             {
                 byte val = (byte)((transceivers[0].isFDTolerrant()?0x01:0x00) | ((transceivers[0].isFDTolerrant() ? 0x01 : 0x00) << 5));
-                if (transceivers[0].getTransmissionSpeed() == TranmissionSpeed.LOW)
+                if (transceivers[0].getTransmissionSpeed() == Transceiver.TRANSMISSION_SPEED.TWO_MEGA_BIT)
                 {
                     if (transceivers[0].getBaudRate() == "500kbps") val |= 0x08;
                     else if (transceivers[0].getBaudRate() == "250kbps") val |= 0x0C;
