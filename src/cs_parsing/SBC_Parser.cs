@@ -541,7 +541,7 @@ namespace CAN_Wake_Configurator.SBCs {
             if (this.registers.ContainsKey(name)) {//If key exists in the SPI map
                 res +=
                 "\n" + WriteFunction + "(0b" + Convert.ToString((byte)(registers[name] | 128), 2) + ", "
-                + data + "); // Setting value " + temp + "for " + name + ".";
+                + "0b" + data + "); // Setting value " + temp + "for " + name + ".";
                 res +=
 
                                 "\n//  Hex Value: " + temp + "| Byte Value: " + data + " | Register: " + name + "\n"; 
