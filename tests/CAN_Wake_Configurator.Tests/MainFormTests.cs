@@ -1,7 +1,6 @@
 namespace CAN_Wake_Configurator.Tests
 {
     using System;
-    using System.Collections.Generic;
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
