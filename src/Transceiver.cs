@@ -128,6 +128,7 @@ namespace CAN_Wake_Configurator
             {
                 s += "," + this.messageTextBox[i].Text;
             }
+            s += "," + this.TRXbaudRateCombo.SelectedIndex + "," + this.Select_BR_Ratio.SelectedIndex + "," + this.SEL_Wake_combo.SelectedIndex;
             return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(s));
         }
 
@@ -148,6 +149,12 @@ namespace CAN_Wake_Configurator
             for (int i = 0; i < 8; i++)
             {
                 this.messageTextBox[i].Text = values[i + 8];
+            }
+            if (values.Length > 16)
+            {
+                this.TRXbaudRateCombo.SelectedIndex = Convert.ToInt16(values[16]);
+                this.Select_BR_Ratio.SelectedIndex = Convert.ToInt16(values[17]);
+                this.SEL_Wake_combo.SelectedIndex = Convert.ToInt16(values[18]);
             }
         }
 

@@ -119,11 +119,20 @@ namespace CAN_Wake_Configurator.Tests
         [Test]
         public void serializeThenDeserializeGivesBackTheSettings()
         {
-            string stored = values("1,1,True,True,1ABCDEF,1FFFF00,6,False,01,23,45,67,89,AB,,");
+            string stored = values("1,1,True,True,1ABCDEF,1FFFF00,6,False,01,23,45,67,89,AB,,,-1,-1,-1");
             Transceiver restored = new Transceiver("T");
             restored.deserialize(stored);
             Assert.AreEqual(stored, restored.serialize());
             Assert.AreEqual("20MHz", ((ComboBox)restored.Controls["cdrCombo"]).SelectedItem);
+
+            stored = values("0,0,False,False,1A,,,True,,,,,,,,,2,1,0");
+            Transceiver tle9255 = new Transceiver("TLE9255", stored);
+            Assert.AreEqual(stored, tle9255.serialize());
+            Assert.AreEqual("250kbps", tle9255.TRXgetBaudRate());
+            Assert.AreEqual("10", tle9255.selBR());
+            Assert.AreEqual("Enable", tle9255.SelWake());
+            // a state saved before the TLE9255's own choices were kept
+            Assert.DoesNotThrow(() => new Transceiver("TLE9255", values("0,0,False,False,1A,,,True,,,,,,,,")));
         }
     }
 }
