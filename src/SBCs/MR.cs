@@ -63,9 +63,9 @@ namespace CAN_Wake_Configurator.SBCs
             writeRegister("SWK_CTRL", 0x60);
 
             comment("Low-Power Receiver selected during SWK");
-            String balu = readRegister("SWK_OPT_CTRL");
-            bitWiseOR(balu, balu, "0b10000000");
-            writeRegister("SWK_OPT_CTRL", balu);
+            String reg = readRegister("SWK_OPT_CTRL");
+            bitWiseOR(reg, reg, "0b10000000");
+            writeRegister("SWK_OPT_CTRL", reg);
 
             // #3 Lock Oscillator Recalibration: (0000 0000) = (0x00)
             comment("Oscillator Recalibration is locked");
@@ -144,7 +144,7 @@ namespace CAN_Wake_Configurator.SBCs
 
             // #11 Check, if CAN Protocol Handler is in Sync. Bit is set if Transceiver was before in Normal Mode and CAN communication is sent. 
             comment("CAN Protocol Handler in sync? The selective wake routine should be aborted if sync is not set. Note: for SYNC to be set the transceiver must have been in Normal Mode and a valid CAN communication must have been sent on the bus by any node.");
-            balu = readRegister("SWK_STAT");      
+            readRegister("SWK_STAT");
 
             // #12 Set SWK configuration to valid
             comment("Set SWK configuration valid");
@@ -233,11 +233,11 @@ namespace CAN_Wake_Configurator.SBCs
         {
             comment("Entering " + mode + " Mode");
             // #1 read last register config 
-            String balu = readRegister("M_S_CTRL");
+            String reg = readRegister("M_S_CTRL");
             // #2.1 clear active status
             String clearMode = "0b" + Convert.ToString(((Byte)mode << 6) & 0x7F, 2).PadLeft(8, '0');
-            bitWiseOR(balu, "(" + balu + " & 0b00111111)", clearMode);
-            writeRegister("M_S_CTRL", balu);
+            bitWiseOR(reg, "(" + reg + " & 0b00111111)", clearMode);
+            writeRegister("M_S_CTRL", reg);
         }
 
         private void setWUFMask(bool extended, int maskID)

@@ -158,10 +158,10 @@ namespace CAN_Wake_Configurator.SBCs {
         }
         protected void enterMode(MODE mode) {
             this.comment("Entering " + mode + " Mode");
-            string tmp0 = this.readRegister("M_S_CTRL");
-            string tmp1 = "0b" + Convert.ToString((byte)(((int)mode << 6 & 127)), 2).PadLeft(8, '0');
-            this.bitWiseOR(tmp0, "(" + tmp0 + " & 0b00111111)", tmp1);
-            this.writeRegister("M_S_CTRL", tmp0);
+            string reg = this.readRegister("M_S_CTRL");
+            string clearMode = "0b" + Convert.ToString((byte)(((int)mode << 6 & 127)), 2).PadLeft(8, '0');
+            this.bitWiseOR(reg, "(" + reg + " & 0b00111111)", clearMode);
+            this.writeRegister("M_S_CTRL", reg);
         }
         private void setWUFMask(bool extended, int maskID) {
             if (extended) {
@@ -220,10 +220,10 @@ namespace CAN_Wake_Configurator.SBCs {
 
         protected void enterMode(MODE mode) {
             this.comment("Entering " + mode + " Mode");
-            string tmp0 = this.readRegister("M_S_CTRL");
-            string tmp1 = "0b" + Convert.ToString((byte)(((int)mode << 6 & 127)), 2).PadLeft(8, '0');
-            this.bitWiseOR(tmp0, "(" + tmp0 + " & 0b00111111)", tmp1);
-            this.writeRegister("M_S_CTRL", tmp0);
+            string reg = this.readRegister("M_S_CTRL");
+            string clearMode = "0b" + Convert.ToString((byte)(((int)mode << 6 & 127)), 2).PadLeft(8, '0');
+            this.bitWiseOR(reg, "(" + reg + " & 0b00111111)", clearMode);
+            this.writeRegister("M_S_CTRL", reg);
         }
 
         protected override string generateSPISequence() {
@@ -245,9 +245,9 @@ namespace CAN_Wake_Configurator.SBCs {
             this.writeRegister("SWK_CTRL", 0b01100000);
 
             comment("Low-Power Receiver selected during SWK. This will apply to all 4 CANs.");
-            string tmp3 = this.readRegister("SWK_OPT_CTRL");
-            this.bitWiseOR(tmp3, tmp3, "0b10000000");
-            this.writeRegister("SWK_OPT_CTRL", tmp3);
+            string reg = this.readRegister("SWK_OPT_CTRL");
+            this.bitWiseOR(reg, reg, "0b10000000");
+            this.writeRegister("SWK_OPT_CTRL", reg);
 
             comment("Oscillator Recalibration is locked");
             this.writeRegister("SWK_CTRL", 0b00000000);
