@@ -344,7 +344,7 @@ namespace CAN_Wake_Configurator.SBCs {
                 //=== FD Tolerance ============================================
                 if (this.transceivers[i].isFDTolerrant()) {
 
-                    byte fdCTRL = (byte)(0b00100001);
+                    byte fdCTRL = 0b00100001;
 
                     if (this.transceivers[i].getTransmissionSpeed() == Transceiver.TRANSMISSION_SPEED.TWO_MEGA_BIT) {
                         fdCTRL |= (byte)(this.transceivers[i].getBaudRate() == "500kbps" ? 0b00001000 :
@@ -535,7 +535,7 @@ namespace CAN_Wake_Configurator.SBCs {
 
             string temp = "";
             try {
-                temp = "0x" + Convert.ToString(Convert.ToInt16(data.Remove(0, 0), 2), 16).PadLeft(2, '0') + " ";
+                temp = "0x" + Convert.ToString(Convert.ToInt16(data, 2), 16).PadLeft(2, '0') + " ";
             } catch { }
 
             if (this.registers.ContainsKey(name)) {//If key exists in the SPI map
